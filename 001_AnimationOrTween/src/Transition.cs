@@ -1,0 +1,1 @@
+public delegate float Transition( float time, float start, float change, float duration );

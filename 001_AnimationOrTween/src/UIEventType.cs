@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum UIEventType
+{
+    MouseOver,
+    MouseLeave,
+    MouseDown,
+    MouseUp,
+};

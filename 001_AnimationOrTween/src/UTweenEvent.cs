@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public delegate void UTweenEventDelegate( UTweenEvent e );
+
+public enum UTweenEventType
+{
+    START,
+    UPDATE,
+    COMPLETE
+};

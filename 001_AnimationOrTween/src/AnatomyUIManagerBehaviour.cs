@@ -623,6 +623,7 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
+			GALDARIX_TargetPictureIOSFunctions.EMailImage(m_UseTargetTexture, m_TestEMail);
 		}
         TutorialTargetFeatureDone();
 	}

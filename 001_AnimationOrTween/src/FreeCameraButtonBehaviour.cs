@@ -119,7 +119,7 @@ public class FreeCameraButtonBehaviour : MonoBehaviour {
         
         if(audio!=null)
         {
-            if((m_ClickSwitch && m_ClickSound != null) || (m_ClickAltSound != null))
+            if((m_ClickSwitch && m_ClickSound != null) || (m_ClickAltSound == null))
             {
                 audio.PlayOneShot(m_ClickSound);
             }

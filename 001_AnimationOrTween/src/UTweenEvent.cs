@@ -8,3 +8,7 @@ public enum UTweenEventType
     UPDATE,
     COMPLETE
 };
+
+public class UTweenEvent
+{
+}

@@ -12,5 +12,11 @@ namespace Prime31
 		/// Only checked for null: non-null converts the field as a nested object.
 		/// </summary>
 		public Type type;
+
+		public P31DeserializeableFieldAttribute( string key, bool isCollection = false )
+		{
+			this.key = key;
+			this.isCollection = isCollection;
+		}
 	}
 }

@@ -26,8 +26,8 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			if (go != null)
 			{
-				foreach (Transform child in go.transform.m_Children.ToArray()) Destroy(child.gameObject);
 				foreach (Component c in go.m_Components.ToArray()) Destroy(c);
+				foreach (Transform child in go.transform.m_Children.ToArray()) Destroy(child.gameObject);
 				go.transform.parent = null;
 				Host.s_Objects.Remove(go);
 			}

@@ -211,7 +211,11 @@ public static class Viewer
 			break;
 		case "found":
 		case "lost":
-			((TrackableBehaviour)UnityEngine.Object.FindObjectOfType(typeof(TrackableBehaviour))).SetStatus(a[0] == "found" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+			TrackableBehaviour trackable = (TrackableBehaviour)UnityEngine.Object.FindObjectOfType(typeof(TrackableBehaviour));
+			if (trackable != null)
+			{
+				trackable.SetStatus(a[0] == "found" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+			}
 			Frames(1);
 			break;
 		case "tap":
@@ -225,7 +229,11 @@ public static class Viewer
 			Frames(1);
 			break;
 		case "slide":
-			Host.Find(a[1]).GetComponent<UISlider>().sliderValue = y;
+			UISlider slider = Host.Find(a[1]) != null ? Host.Find(a[1]).GetComponent<UISlider>() : null;
+			if (slider != null)
+			{
+				slider.sliderValue = y;
+			}
 			Frames(1);
 			break;
 		case "click":
@@ -269,7 +277,7 @@ public static class Viewer
 	static float Arg ( string[] _args, int _index )
 	{
 		float value;
-		return _index < _args.Length && float.TryParse(_args[_index], out value) ? value : 0;
+		return _index < _args.Length && float.TryParse(_args[_index], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0;
 	}
 
 	static void Frames ( int _count )

@@ -229,7 +229,8 @@ public static class Viewer
 			Frames(1);
 			break;
 		case "slide":
-			UISlider slider = Host.Find(a[1]) != null ? Host.Find(a[1]).GetComponent<UISlider>() : null;
+			control = Host.Find(a[1]);
+			UISlider slider = control != null ? control.GetComponent<UISlider>() : null;
 			if (slider != null)
 			{
 				slider.sliderValue = y;
@@ -298,6 +299,7 @@ public static class Viewer
 		int moves = _fingers.Length > 1 ? 10 : 0;
 		for (int frame = 0; frame <= moves + 1; frame++)
 		{
+			float done = moves == 0 ? 0 : (float)Math.Min(frame, moves) / moves;
 			Touch[] touches = new Touch[(_fingers.Length + 1) / 2];
 			for (int i = 0; i < touches.Length; i++)
 			{
@@ -305,7 +307,7 @@ public static class Viewer
 				touches[i].tapCount = _tapCount;
 				touches[i].phase = frame == 0 ? TouchPhase.Began : frame > moves ? TouchPhase.Ended : TouchPhase.Moved;
 				touches[i].deltaPosition = touches[i].phase == TouchPhase.Moved ? new Vector2(move.x / moves, move.y / moves) : Vector2.zero;
-				touches[i].position = _fingers[2 * i] + new Vector2(move.x * Math.Min(frame, moves) / Math.Max(moves, 1), move.y * Math.Min(frame, moves) / Math.Max(moves, 1));
+				touches[i].position = _fingers[2 * i] + new Vector2(move.x * done, move.y * done);
 			}
 			Host.SetTouches(touches);
 			Frames(1);

@@ -162,12 +162,14 @@ public class RuleTests : ViewerTest
 		UIStick bottom = Stick(Make("Bottom", 5, 7, 20, 10), clipped.transform, UIAnchor.Side.Bottom, 10);
 		UIStick left = Stick(Make("Left", 5, 7, 20, 10), Make("Plain", 100, 50, 400, 300).transform, UIAnchor.Side.Left, 0);
 		left.forceCenter = true;
+		UIStick center = Stick(Make("Center", 5, 7, 20, 10), null, UIAnchor.Side.Center, 10);
 		UIStick idle = Stick(Make("Idle", 5, 7), Panel(Make("Unclipped"), UIDrawCall.Clipping.None, Vector4.zero).transform, UIAnchor.Side.Center, 0);
 		UIPanel grow = Panel(Make("Grow"), UIDrawCall.Clipping.SoftClip, new Vector4(0, 0, 100, 50));
 		Stick(grow.gameObject, null, UIAnchor.Side.TopRight, 0).alterSizeInsteadOfPosition = true;
 		Frame();
 		Assert.Equal(new Vector3(5, -280, 0), bottom.transform.localPosition);
-		Assert.Equal(new Vector3(100, -145, 0), left.transform.localPosition);
+		Assert.Equal(new Vector3(100, -195, 0), left.transform.localPosition);
+		Assert.Equal(new Vector3(502, -379, 0), center.transform.localPosition);
 		Assert.Equal(new Vector3(5, 7, 0), idle.transform.localPosition);
 		Assert.Equal(new Vector4(0, 0, 1024, 50), grow.clipRange);
 	}

@@ -86,7 +86,7 @@ public class UIStick : MonoBehaviour
 		{
 			transform.localPosition = new Vector3(contentPos.x, contentPos.y, transform.localPosition.z);
 		}
-		else
+		else if (selfPanel != null)
 		{
 			// Grows the clip width and height by the gap between the computed position and the
 			// current one, leaving the transform in place.
@@ -108,7 +108,7 @@ public class UIStick : MonoBehaviour
 			break;
 		
 		case UIAnchor.Side.Top: case UIAnchor.Side.Bottom: case UIAnchor.Side.Center:
-			contentPos.x = 0.5f * (stickTo.width - contentSize.x);
+			contentPos.x = stickTo.x + 0.5f * (stickTo.width - contentSize.x);
 			break;
 		
 		case UIAnchor.Side.TopRight: case UIAnchor.Side.Right: case UIAnchor.Side.BottomRight:
@@ -124,7 +124,7 @@ public class UIStick : MonoBehaviour
 			break;
 		
 		case UIAnchor.Side.Left: case UIAnchor.Side.Right: case UIAnchor.Side.Center:
-			contentPos.y = -0.5f * (stickTo.height - contentSize.y);
+			contentPos.y = -(stickTo.y + 0.5f * (stickTo.height - contentSize.y));
 			break;
 		
 		case UIAnchor.Side.BottomLeft: case UIAnchor.Side.BottomRight: case UIAnchor.Side.Bottom:

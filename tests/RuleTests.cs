@@ -132,7 +132,7 @@ public class RuleTests : ViewerTest
 	public void Analytics_CountsANewSessionOnlyAfterALongPause ()
 	{
 		Scene();
-		Run("pause", "resume");
+		Run("resume", "pause", "resume");
 		Assert.Equal(1, PlayerPrefs.GetInt("aSessionCnt", 0));
 		Get<Analytics>("Analytics").m_MinutesBeforeAssumingAppWasQuit = 0;
 		Run("pause", "resume");

@@ -69,7 +69,7 @@ public class Analytics : MonoBehaviour
 		} 
 		else 
 		{
-			if ((DateTime.UtcNow - m_SuspendTime).TotalSeconds >= (m_MinutesBeforeAssumingAppWasQuit * 60)) 
+			if (m_SuspendTime != DateTime.MinValue && (DateTime.UtcNow - m_SuspendTime).TotalSeconds >= (m_MinutesBeforeAssumingAppWasQuit * 60)) 
 			{
 				m_SessionCnt++;
 				PlayerPrefs.SetInt ("aSessionCnt", m_SessionCnt + 1);
@@ -221,7 +221,7 @@ public class Analytics : MonoBehaviour
 	
 	public static void SendTargetAcquired (string targetName)
 	{
-		SendAnalyticsRequest ("&interaction=target_acquired" + "&target_name=" + targetName);
+		SendAnalyticsRequest ("&interaction=target_acquired" + "&target_name=" + WWW.EscapeURL(targetName));
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add("Target_Name", targetName);
 		
@@ -230,7 +230,7 @@ public class Analytics : MonoBehaviour
 	
 	public static void SendTargetLost (string targetName)
 	{
-		SendAnalyticsRequest ("&interaction=target_lost" + "&target_name=" + targetName);
+		SendAnalyticsRequest ("&interaction=target_lost" + "&target_name=" + WWW.EscapeURL(targetName));
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add("Target_Name", targetName);
 		FlurryAndroid.endTimedEvent("TargetAcquired");

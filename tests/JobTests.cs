@@ -331,6 +331,10 @@ public class JobTests : ViewerTest
 		Run("click 50 50");
 		Assert.Equal(1, Count("[AudioSource FreeCameraButton] plays click"));
 		Assert.Equal(1, Count("[AudioSource FreeCameraButton] plays alt click"));
+		Get<FreeCameraButtonBehaviour>("FreeCameraButton").m_UICamera = Get<Camera>("GUICamera");
+		Go("ARCamera").transform.localPosition = new Vector3(5000, 0, -1000);
+		Run("click 50 50");
+		Assert.True(Go("MaleBody").active);
 	}
 
 	[Fact]

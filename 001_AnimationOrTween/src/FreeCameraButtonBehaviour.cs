@@ -55,7 +55,7 @@ public class FreeCameraButtonBehaviour : MonoBehaviour {
         bool isMouseOver = false;
         if(m_MouseClipRegionObject == null || TestMouseClipRegion())
         {
-            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            Ray ray = (m_UICamera != null ? m_UICamera : Camera.main).ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
             if(Physics.Raycast(ray, out hit, 1000))
             {

@@ -351,7 +351,7 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
 				m_MaleBody.SetActiveRecursively(true);
 			}
 		}
-		RecordCurrentVisibleSex();
+		m_ActiveSex = (m_ActiveSex == ESex.Male) ? ESex.Female : ESex.Male;
 	}
 	
 	// _____________________________________________________________________________
@@ -793,7 +793,7 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
     {
         string EventName = "UITouch";
 
-        loadTime += Time.deltaTime;
+        loadTime = Time.timeSinceLevelLoad;
 
         if (loadTime > 4f)
             loadTime = 4f;

@@ -236,7 +236,7 @@ public class Analytics : MonoBehaviour
 		FlurryAndroid.endTimedEvent("TargetAcquired");
 	}
 	
-	public static string GetFileRequestURUL (string filename)
+	public static string GetFileRequestURL (string filename)
 	{
 		if (null != m_Instance)
 		{

@@ -224,8 +224,8 @@ public class JobTests : ViewerTest
 		});
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Scene(change: () => { Analytics a = Get<Analytics>("Analytics"); a.m_TestServer = ""; a.server_URL = url; });
-		Assert.StartsWith(url + "file?api_user=demo_user&", Analytics.GetFileRequestURUL("atlas.png"));
-		Assert.EndsWith("&file_id=atlas.png", Analytics.GetFileRequestURUL("atlas.png"));
+		Assert.StartsWith(url + "file?api_user=demo_user&", Analytics.GetFileRequestURL("atlas.png"));
+		Assert.EndsWith("&file_id=atlas.png", Analytics.GetFileRequestURL("atlas.png"));
 		Run("found", "lost", "pause", "resume", "quit");
 		server.Stop();
 		string all = string.Join("\n", requests);

@@ -173,9 +173,7 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
 	
     private bool DisableHelpButton()
     {
-        bool disable = false;
-
-        return disable;
+        return false;
     }
 	
 	//_____________________________________________________________________________

@@ -798,11 +798,11 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
 
         if (loadTime > 0.4f)
         {
-            Dictionary<string, string> parameterb = new Dictionary<string, string>();
-            parameterb.Add("ButtonTitle", ButtonTitle);
-            parameterb.Add("ButtonState", ButtonState);
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters.Add("ButtonTitle", ButtonTitle);
+            parameters.Add("ButtonState", ButtonState);
             #if !UNITY_EDITOR
-            FlurryAndroid.logEvent(EventName, parameterb, false);
+            FlurryAndroid.logEvent(EventName, parameters, false);
             #endif
             Debug.Log("UITouch " + EventName + ": " + ButtonTitle);
         }

@@ -84,8 +84,6 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
 
     private bool SliderTouched;
 
-    private float loadTime;
-
     //_____________________________________________________________________________
     void Awake ()
     {
@@ -791,10 +789,7 @@ public class AnatomyUIManagerBehaviour : MonoBehaviour, ITrackableEventHandler
     {
         string EventName = "UITouch";
 
-        loadTime = Time.timeSinceLevelLoad;
-
-        if (loadTime > 4f)
-            loadTime = 4f;
+        float loadTime = Time.timeSinceLevelLoad;
 
         if (loadTime > 0.4f)
         {
